@@ -39,7 +39,7 @@ namespace torneTec.RealTimeTesting.Utilities.BcgComUtilities
             {
                 // Out parameters must be assigned on every path, so the catch sets a default
                 // before returning false.
-                key = (int)0;
+                key = 0;
                 success = false;
                 errorMessage = exc.Message;
             }
